@@ -27,7 +27,7 @@ public class ControladorBackground : MonoBehaviour
         pixel2units = sprite.rect.width / sprite.bounds.size.x - 4.3f;
     }
 
-    float timeDivisor;
+    float timeDivisor = 1;
 
     void Update()
     {
@@ -37,7 +37,7 @@ public class ControladorBackground : MonoBehaviour
 
             if (isSlow)
             {
-                scroll += Time.deltaTime * timeDivisor;
+                scroll += Time.deltaTime / timeDivisor;
             }
             else
             {

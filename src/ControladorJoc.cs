@@ -131,35 +131,51 @@ public class ControladorJoc : MonoBehaviour
     public void SaveHighScore()
     {
 
-        // The score lands only in the first slot it beats, and lower slots are not shifted down.
-        // Missing keys read as 0.
+        // The score lands in the first slot it beats, after the lower slots are shifted down one
+        // place. Missing keys read as 0.
         if (this.puntuacio > PlayerPrefs.GetInt("HighScore"))
         {
+            BaixaPuntuacions(1);
             PlayerPrefs.SetInt("HighScore", this.puntuacio);
             ShowHighScore(true);
 
         }
         else if (this.puntuacio > PlayerPrefs.GetInt("HighScore2"))
         {
+            BaixaPuntuacions(2);
             PlayerPrefs.SetInt("HighScore2", this.puntuacio);
 
         }
         else if (this.puntuacio > PlayerPrefs.GetInt("HighScore3"))
         {
+            BaixaPuntuacions(3);
             PlayerPrefs.SetInt("HighScore3", this.puntuacio);
 
         }
         else if (this.puntuacio > PlayerPrefs.GetInt("HighScore4"))
         {
+            BaixaPuntuacions(4);
             PlayerPrefs.SetInt("HighScore4", this.puntuacio);
 
         }
         else if (this.puntuacio > PlayerPrefs.GetInt("HighScore5"))
         {
+            BaixaPuntuacions(5);
             PlayerPrefs.SetInt("HighScore5", this.puntuacio);
 
         }
 
+    }
+
+    /// <summary>
+    /// Moves the scores from this slot down one place, so the fifth drops off and the slot is free.
+    /// </summary>
+    private void BaixaPuntuacions(int slot)
+    {
+        for (int i = 5; i > slot; i--)
+        {
+            PlayerPrefs.SetInt("HighScore" + i, PlayerPrefs.GetInt(i == 2 ? "HighScore" : "HighScore" + (i - 1)));
+        }
     }
 
     public void ShowHighScore(bool newHigh)

@@ -100,13 +100,21 @@ public class ScriptNauBasic : MonoBehaviour {
         // The bullet spawns 0.75 units ahead of the ship's centre.
         position.x += 0.75f;
         GameObject bala = (GameObject)Instantiate(bullet, position, Quaternion.Inverse(transform.rotation));
+        PrepareBullet(bala);
+        AudioSource.PlayClipAtPoint(bulletSound, transform.position);
+    }
+
+    /// <summary>
+    /// A new shot takes the ship's bullet scale and attack.
+    /// </summary>
+    protected void PrepareBullet(GameObject bala)
+    {
         // bulletScale is added to every axis, e.g. 0.3 gives particles at 1.3 and the bullet at
         // its prefab scale plus 0.3.
         bala.transform.Find("Particle System").localScale = new Vector3(1f + bulletScale, 1f + bulletScale, 1 + bulletScale);
         bala.transform.localScale = new Vector3(bala.transform.localScale.x + bulletScale, bala.transform.localScale.y + bulletScale, bala.transform.localScale.z + bulletScale);
         ScriptFocNau focScript = bala.GetComponent<ScriptFocNau>();
         focScript.SetAttack(atac);
-        AudioSource.PlayClipAtPoint(bulletSound, transform.position);
     }
 
     void OnCollisionEnter2D(Collision2D obj)

@@ -4,7 +4,8 @@ public class ScriptNauGran : ScriptNauBasic
 {
 
     /// <summary>
-    /// Two bullets spawn, 0.46 above and 0.43 below centre, with one sound for both.
+    /// Two bullets spawn, 0.46 above and 0.43 below centre, each with the ship's attack and bullet
+    /// scale, and one sound for both.
     /// </summary>
     public override void Fire()
     {
@@ -16,6 +17,8 @@ public class ScriptNauGran : ScriptNauBasic
         position2.y -= 0.43f;
         GameObject bala1 = (GameObject)Instantiate(bullet, position1, Quaternion.Inverse(transform.rotation));
         GameObject bala2 = (GameObject)Instantiate(bullet, position2, Quaternion.Inverse(transform.rotation));
+        PrepareBullet(bala1);
+        PrepareBullet(bala2);
         AudioSource.PlayClipAtPoint(bulletSound, transform.position);
     }
 
