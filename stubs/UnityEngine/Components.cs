@@ -197,13 +197,11 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>No particles are drawn.</summary>
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; } = true;
-
         public void Stop()
         {
-            isPlaying = false;
         }
 
         public void Clear()

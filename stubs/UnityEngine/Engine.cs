@@ -502,7 +502,7 @@ namespace UnityEngine
     {
         public static int NameToLayer(string layerName)
         {
-            return layerName == "Default" ? 0 : layerName == "Ignore Raycast" ? 2 : -1;
+            return layerName == "Ignore Raycast" ? 2 : -1;
         }
     }
 }

@@ -25,12 +25,12 @@ namespace UnityEngine
         /// <summary>The object goes at the end of the frame, with its children.</summary>
         public static void Destroy(Object obj)
         {
-            Engine.dying.Add(obj as GameObject ?? ((Component)obj).gameObject);
+            Engine.dying.Add((GameObject)obj);
         }
 
         public static void DontDestroyOnLoad(Object target)
         {
-            (target as GameObject ?? ((Component)target).gameObject).kept = true;
+            ((GameObject)target).kept = true;
         }
 
         /// <summary>The components of type T on the scene's active objects.</summary>
