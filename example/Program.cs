@@ -39,12 +39,11 @@ public static class Program
     public static string Executa(string linia)
     {
         string[] parts = linia.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-        string ordre = parts.Length == 2 ? parts[0] : parts.FirstOrDefault();
+        string ordre = parts.FirstOrDefault();
         string valor = parts.Length == 2 ? parts[1] : null;
-        float segons = 0;
-        MonoBehaviour manager = Manager();
+        MonoBehaviour manager = ordre == "click" ? Manager() : null;
         MethodInfo boto = manager?.GetType().GetMethod(valor ?? "", BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly, Type.EmptyTypes);
-        if (ordre == "click" && boto != null)
+        if (boto != null)
         {
             boto.Invoke(manager, null);
             Engine.Frame(Joc.Frame);
@@ -63,7 +62,7 @@ public static class Program
             Input.PressKey(Enum.Parse<KeyCode>(valor));
             Engine.Frame(Joc.Frame);
         }
-        else if (ordre == "wait" && float.TryParse(valor, NumberStyles.Float, CultureInfo.InvariantCulture, out segons) && segons >= 0)
+        else if (ordre == "wait" && float.TryParse(valor, NumberStyles.Float, CultureInfo.InvariantCulture, out float segons) && segons >= 0)
         {
             for (int i = 0; i < Math.Round(segons / Joc.Frame); i++)
             {
