@@ -99,12 +99,12 @@ public class BossBase : MonoBehaviour
 
         if (transform.position.x < this.limit)
         {
-            this.turnOffLights();
             rigidBody.velocity = new Vector2(0, rigidBody.velocity.y);
             // The firstFase flag makes sure the first phase starts only once, even though move
-            // runs every frame.
+            // runs every frame, and the lights then stay as the phases set them.
             if (!this.firstFase)
             {
+                this.turnOffLights();
                 this.controladorJoc.IniciPrimeraFaseMonstre();
                 this.firstFase = true;
                 this.nextFase();

@@ -56,6 +56,10 @@ public class BossComponentBase : MonoBehaviour
     {
 
         GameObject nau = GameObject.Find("spaceship");
+        if (nau == null)
+        {
+            return;
+        }
         Vector3 dir = nau.transform.position - this.transform.position;
 
         float rotation = Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg;

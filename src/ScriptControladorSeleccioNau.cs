@@ -91,8 +91,7 @@ public class ScriptControladorSeleccioNau : MonoBehaviour
                 shipImage = shipPreview.GetComponent<Image>();
                 desc = descripcio.GetComponent<Text>();
 
-                // This case loads the same sprite as nau1.
-                shipImage.sprite = Resources.Load<Sprite>("Sprites/nau1");
+                shipImage.sprite = Resources.Load<Sprite>("Sprites/nau2");
                 desc.text = "Aquesta nau inclou una aliatge d'última tecnologia. A causa d'això, la seva velocitat es veu disminuïda. Inclou dos phasers menys potents que la N-01 però dispara dos projectils alhora.\n\nStats:\n\nVida +++\nVelocitat +\nAtac ++";
                 break;
 

@@ -64,7 +64,11 @@ public class ScriptEnemic : MonoBehaviour
     {
 
         GameObject nau = GameObject.Find("spaceship");
-        // This will fail once the spaceship object no longer exists.
+        // Once the spaceship object no longer exists there is nothing to aim at.
+        if (nau == null)
+        {
+            return;
+        }
         Vector3 dir = nau.transform.position - this.transform.position;
 
         float rotation = Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg;

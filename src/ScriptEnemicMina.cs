@@ -68,6 +68,8 @@ public class ScriptEnemicMina : ScriptEnemic {
         // A live mine explodes on contact; either way the player then takes 100 damage.
         if (!isDead)
         {
+            // The timed explosion still pending is called off, so the mine explodes only once.
+            CancelInvoke("ExplodeMine");
             ExplodeMine();
         }
         ScriptNauBasic playerScript = obj.gameObject.GetComponent<ScriptNauBasic>();

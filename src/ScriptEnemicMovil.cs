@@ -15,9 +15,13 @@ public class ScriptEnemicMovil : ScriptEnemic
     public override void UpdateIfAlive()
     {
         base.UpdateIfAlive();
-        // The player is looked up by the name spaceship each frame; if it is missing this call
-        // fails.
+        // The player is looked up by the name spaceship each frame; if it is missing the enemy
+        // keeps its velocity.
         GameObject player = GameObject.Find("spaceship");
+        if (player == null)
+        {
+            return;
+        }
         Rigidbody2D enemyRigidbody = GetComponent<Rigidbody2D>();
         // Velocity equals the raw offset to the player, so the enemy slows as it closes in and
         // speeds up when far away.

@@ -17,6 +17,10 @@ public class ScriptEnemicSniper : ScriptEnemic {
     public override void UpdateIfAlive()
     {
         GameObject player = GameObject.Find("spaceship");
+        if (player == null)
+        {
+            return;
+        }
         Rigidbody2D enemyRigidbody = GetComponent<Rigidbody2D>();
         // Vertical speed is the height gap itself, so the ship eases toward the player's height.
         float dist = player.transform.position.y - transform.position.y;
@@ -29,9 +33,8 @@ public class ScriptEnemicSniper : ScriptEnemic {
         }
         else if (enemyRigidbody.velocity.x < -8f / 10)
         {
-            // This also adds the current vertical speed to itself, so y velocity is doubled in
-            // that frame.
-            enemyRigidbody.velocity += new Vector2(0.002f, enemyRigidbody.velocity.y);
+            // Eases the horizontal speed a little each frame; the vertical speed stays the gap.
+            enemyRigidbody.velocity += new Vector2(0.002f, 0);
         }
 
     }

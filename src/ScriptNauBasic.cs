@@ -86,7 +86,7 @@ public class ScriptNauBasic : MonoBehaviour {
         }
         else
         {
-            body.velocity.Set(0, 0);
+            body.velocity = new Vector2(0, 0);
         }
 	}
 
@@ -125,16 +125,23 @@ public class ScriptNauBasic : MonoBehaviour {
         {
             Vector2 newVelocity = body.velocity;
             newVelocity.Set(0, body.velocity.y);
+            body.velocity = newVelocity;
         }
         if (name == "limity")
         {
             Vector2 newVelocity = body.velocity;
             newVelocity.Set(body.velocity.x, 0);
+            body.velocity = newVelocity;
         }
     }
 
     public void Colision(int attack)
     {
+        // A ship already destroyed takes no more hits, so the game ends only once.
+        if (vida <= 0)
+        {
+            return;
+        }
         // A shielded hit takes no health and only removes the shield.
         if (!shield)
         {

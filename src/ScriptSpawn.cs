@@ -73,7 +73,7 @@ public class ScriptSpawn : MonoBehaviour {
         // Rocks repeat every spawnTime seconds while the two other spawners reschedule themselves
         // by Invoke.
         InvokeRepeating("addEnemy", 0f, spawnTime);
-        Invoke("addEnemyShip", Random.Range(0.5f, 3.5f));
+        Invoke("addEnemyShip", Random.Range(minRandom, maxRandom));
         Invoke("addEnemyMine", Random.Range(5f, 14f));
     }
 
@@ -163,9 +163,9 @@ public class ScriptSpawn : MonoBehaviour {
         // fight.
         if (cj.GetLevel() > 5)
         {
-            // Above level 5 the gap between ships falls from 2 to 7 seconds down to 0.5 to 3.5
-            // seconds.
-            Invoke("addEnemyShip", Random.Range(0.5f, 3.5f));
+            // Above level 5 the gap between ships falls from 2 to 7 seconds down to minRandom to
+            // maxRandom seconds.
+            Invoke("addEnemyShip", Random.Range(minRandom, maxRandom));
         }
         else
         {

@@ -151,6 +151,7 @@ public class Feines : Partida
     {
         Juga();
         SenseSpawn();
+        Nau.vida = 100000;
         GameObject mina = Posa("mina", 3, 3);
         mina.GetComponent<ScriptEnemic>().speed = 0;
         GameObject cluster = Posa("minaCluster", 3, -3);
@@ -161,6 +162,18 @@ public class Feines : Partida
         Espera(1.6f);
         Assert.DoesNotContain(mina, Tots("mina(Clone)"));
         Assert.Empty(Tots("minaCluster(Clone)"));
+
+        // One that meets the ship explodes then, and not again when its time comes.
+        EsperaFins(() => Tots("mina(Clone)").Length == 0, 12);
+        cluster = Posa("minaCluster", 3, 3);
+        ScriptEnemicClusterMina script = cluster.GetComponent<ScriptEnemicClusterMina>();
+        script.speed = 0;
+        script.minFireTime = script.maxFireTime = 1;
+        script.SetExplosionTimes(1, 1);
+        Espera(1.5f);
+        cluster.transform.position = Nau.transform.position;
+        Espera(0.8f);
+        Assert.Equal(4, Tots("mina(Clone)").Length);
     }
 
     [Fact]
@@ -299,9 +312,13 @@ public class Feines : Partida
         Assert.Single(Tots("Explosion05(Clone)"));
         Assert.Equal("", Musica());
         Assert.Equal(1, Time.timeScale);
+        Posa("roca", -6, 0);
         Espera(1);
+        Assert.Equal(-1800, Troba<RectTransform>("BarraBackground").sizeDelta.x);
+        Assert.Single(Tots("Explosion05(Clone)"));
         Assert.Equal(0, Time.timeScale);
         Assert.Equal(300, PlayerPrefs.GetInt("HighScore"));
+        Assert.Equal(0, PlayerPrefs.GetInt("HighScore2"));
         Assert.NotNull(GameObject.Find("GameOver"));
         Assert.NotNull(GameObject.Find("NouRecord"));
     }

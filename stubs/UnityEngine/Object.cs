@@ -168,6 +168,11 @@ namespace UnityEngine
             Engine.invokes.Add(new Engine.Invocation(this, methodName, Engine.time + time, repeatRate));
         }
 
+        public void CancelInvoke(string methodName)
+        {
+            Engine.invokes.RemoveAll(i => i.target == this && i.method == methodName);
+        }
+
         public void StartCoroutine(string methodName)
         {
             Engine.StartCoroutine(this, methodName, (IEnumerator)Engine.Send(this, methodName));
