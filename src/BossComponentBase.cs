@@ -74,7 +74,7 @@ public class BossComponentBase : MonoBehaviour
             GameObject nau = GameObject.Find("spaceship");
             if (nau != null)
             {
-                var shot = (GameObject)Instantiate(this.bullet, this.transform.position, this.transform.rotation);
+                var shot = Instantiate(this.bullet, this.transform.position, this.transform.rotation);
 
                 ScriptEnemic scriptEnemic = shot.GetComponent<ScriptEnemic>();
 
@@ -130,7 +130,7 @@ public class BossComponentBase : MonoBehaviour
 
         AudioSource.PlayClipAtPoint(Resources.Load<AudioClip>("Audio/Sounds/explosio"), transform.position);
 
-        GameObject shot = Instantiate(Resources.Load<GameObject>("Prefabs/Explosion05"), this.transform.position, Quaternion.identity);
+        Instantiate(Resources.Load<GameObject>("Prefabs/Explosion05"), this.transform.position, Quaternion.identity);
 
         // The phase destroys this object, so nothing should touch it after this call.
         this.fase.ComponentDied(this.gameObject);

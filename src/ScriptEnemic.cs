@@ -84,7 +84,7 @@ public class ScriptEnemic : MonoBehaviour
             GameObject nau = GameObject.Find("spaceship");
             if (nau != null)
             {
-                var shot = (GameObject)Instantiate(this.bullet, this.transform.position, this.transform.rotation);
+                var shot = Instantiate(this.bullet, this.transform.position, this.transform.rotation);
 
                 ScriptFocEnemic scriptFocEnemic = shot.GetComponent<ScriptFocEnemic>();
 

@@ -13,10 +13,10 @@ public class ScriptEnemic4Disparos : ScriptEnemic
         {
             // Unlike the base class, this fires without checking that the spaceship still exists,
             // and plays no sound.
-            var shot = (GameObject)Instantiate(this.bullet, this.transform.position, this.transform.rotation);
-            var shot2 = (GameObject)Instantiate(this.bullet, this.transform.position, this.transform.rotation);
-            var shot3 = (GameObject)Instantiate(this.bullet, this.transform.position, this.transform.rotation);
-            var shot4 = (GameObject)Instantiate(this.bullet, this.transform.position, this.transform.rotation);
+            var shot = Instantiate(this.bullet, this.transform.position, this.transform.rotation);
+            var shot2 = Instantiate(this.bullet, this.transform.position, this.transform.rotation);
+            var shot3 = Instantiate(this.bullet, this.transform.position, this.transform.rotation);
+            var shot4 = Instantiate(this.bullet, this.transform.position, this.transform.rotation);
 
             shot.transform.Rotate(0, 0, 0);
             shot2.transform.Rotate(0, 0, 180);

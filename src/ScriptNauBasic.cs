@@ -37,7 +37,7 @@ public class ScriptNauBasic : MonoBehaviour {
         // This is the full bar width. Later widths are set in proportion to vida / vidaInicial.
         rectInicialX = barraVida.sizeDelta.x;
         transform.Find("Shield").gameObject.SetActive(false);
-        controladorJoc = GameObject.Find("Controlador").GetComponent<ControladorJoc>(); ;
+        controladorJoc = GameObject.Find("Controlador").GetComponent<ControladorJoc>();
         spriteRenderer = gameObject.GetComponent<SpriteRenderer>();
 
         EnableControls();
@@ -99,7 +99,7 @@ public class ScriptNauBasic : MonoBehaviour {
         Vector3 position = transform.position;
         // The bullet spawns 0.75 units ahead of the ship's centre.
         position.x += 0.75f;
-        GameObject bala = (GameObject)Instantiate(bullet, position, Quaternion.Inverse(transform.rotation));
+        GameObject bala = Instantiate(bullet, position, Quaternion.Inverse(transform.rotation));
         PrepareBullet(bala);
         AudioSource.PlayClipAtPoint(bulletSound, transform.position);
     }
@@ -165,7 +165,7 @@ public class ScriptNauBasic : MonoBehaviour {
         DisableControls();
         disableParticles();
         spriteRenderer.enabled = false;
-        GameObject explosion = (GameObject)Instantiate(Resources.Load<GameObject>("Prefabs/Explosion05"),transform.position,Quaternion.identity);
+        GameObject explosion = Instantiate(Resources.Load<GameObject>("Prefabs/Explosion05"),transform.position,Quaternion.identity);
         Rigidbody2D explosionBody = explosion.GetComponent<Rigidbody2D>();
         explosionBody.velocity = new Vector2(0, explosionBody.velocity.y); //Parem l'explosió perquè no es mogui amb l'escenari.
 

@@ -15,8 +15,8 @@ public class ScriptNauGran : ScriptNauBasic
         position1.y += 0.46f;
         position2.x += 0.75f;
         position2.y -= 0.43f;
-        GameObject bala1 = (GameObject)Instantiate(bullet, position1, Quaternion.Inverse(transform.rotation));
-        GameObject bala2 = (GameObject)Instantiate(bullet, position2, Quaternion.Inverse(transform.rotation));
+        GameObject bala1 = Instantiate(bullet, position1, Quaternion.Inverse(transform.rotation));
+        GameObject bala2 = Instantiate(bullet, position2, Quaternion.Inverse(transform.rotation));
         PrepareBullet(bala1);
         PrepareBullet(bala2);
         AudioSource.PlayClipAtPoint(bulletSound, transform.position);

@@ -53,7 +53,7 @@ public class laserScript : MonoBehaviour {
                 laserLine.SetPosition(1, hit.point);
                 // Every frame with a hit spawns a bullet at the hit point carrying the ship's
                 // attack, so damage repeats per frame. The impact effect is shrunk to a quarter.
-                GameObject b = (GameObject)Instantiate(bullet, transform.position, Quaternion.Inverse(transform.rotation));
+                GameObject b = Instantiate(bullet, transform.position, Quaternion.Inverse(transform.rotation));
                 ScriptFocNau focLaser = b.GetComponent<ScriptFocNau>();
                 focLaser.SetAttack(scriptNau.atac);
                 focLaser.efecteImpacte.transform.localScale = new Vector3(0.25f, 0.25f, 0.25f);
