@@ -140,11 +140,11 @@ public class ScriptEnemic : MonoBehaviour
 
         ScriptNauBasic naubasic = obj.gameObject.GetComponent<ScriptNauBasic>();
 
-        GameObject shot = Instantiate(Resources.Load<GameObject>("Prefabs/Explosion05"), this.transform.position, Quaternion.identity);
+        GameObject explosion = Instantiate(Resources.Load<GameObject>("Prefabs/Explosion05"), this.transform.position, Quaternion.identity);
 
-        Rigidbody2D rigidShot = shot.GetComponent<Rigidbody2D>();
+        Rigidbody2D explosionBody = explosion.GetComponent<Rigidbody2D>();
         // The explosion drifts at the enemy's speed so it moves along with the scrolling scene.
-        rigidShot.velocity = new Vector2(speed, rigidShot.velocity.y);
+        explosionBody.velocity = new Vector2(speed, explosionBody.velocity.y);
 
         // Ramming the player always passes 100 to Colision, however much vida this enemy has.
         naubasic.Colision(100);
@@ -174,10 +174,10 @@ public class ScriptEnemic : MonoBehaviour
 
             this.spriteRenderer.color = Color.white;
 
-            GameObject shot = Instantiate(Resources.Load<GameObject>("Prefabs/Explosion05"), this.transform.position, Quaternion.identity);
+            GameObject explosion = Instantiate(Resources.Load<GameObject>("Prefabs/Explosion05"), this.transform.position, Quaternion.identity);
 
-            Rigidbody2D rigidShot = shot.GetComponent<Rigidbody2D>();
-            rigidShot.velocity = new Vector2(speed, rigidShot.velocity.y);
+            Rigidbody2D explosionBody = explosion.GetComponent<Rigidbody2D>();
+            explosionBody.velocity = new Vector2(speed, explosionBody.velocity.y);
 
             AudioSource.PlayClipAtPoint(Resources.Load<AudioClip>("Audio/Sounds/explosio"), transform.position);
 

@@ -49,12 +49,12 @@ public class ScriptEnemicMina : ScriptEnemic {
         animador.enabled = false;
         // The sprite is cleared so that only the spawned explosion prefab is seen.
         spriteRenderer.sprite = null;
-        GameObject ChrisRedfieldNoCrec = Instantiate(Resources.Load<GameObject>("Prefabs/Explosion05"), transform.position, Quaternion.identity);
-        ChrisRedfieldNoCrec.transform.localScale = new Vector3(0.75f, 0.75f, 0.75f);
-        Rigidbody2D boom1 = ChrisRedfieldNoCrec.GetComponent<Rigidbody2D>();
+        GameObject explosion = Instantiate(Resources.Load<GameObject>("Prefabs/Explosion05"), transform.position, Quaternion.identity);
+        explosion.transform.localScale = new Vector3(0.75f, 0.75f, 0.75f);
+        Rigidbody2D explosionBody = explosion.GetComponent<Rigidbody2D>();
         // The explosion drifts opposite to speed, so it keeps pace with the scrolling the mine
         // had.
-        boom1.velocity = new Vector2(speed * -1, boom1.velocity.y);
+        explosionBody.velocity = new Vector2(speed * -1, explosionBody.velocity.y);
 
         AudioSource.PlayClipAtPoint(Resources.Load<AudioClip>("Audio/Sounds/explosio"), transform.position);
         Invoke("selfDestroyCoroutine", 1.5f);

@@ -76,11 +76,11 @@ public class ScriptFocEnemic : MonoBehaviour {
     protected virtual void hitPlayer(Collider2D obj)
     {
 
-        ScriptNauBasic options = obj.gameObject.GetComponent<ScriptNauBasic>();
+        ScriptNauBasic playerScript = obj.gameObject.GetComponent<ScriptNauBasic>();
         // Destroy takes effect at the end of the frame, so the lines below still run.
         Destroy(gameObject);
         Instantiate(efecteImpacte, obj.bounds.center, Quaternion.Inverse(transform.rotation));
-        options.Colision(attack);
+        playerScript.Colision(attack);
     }
 
     // Método que cuando el proyectil deja de estar visible en la cámara se destruye

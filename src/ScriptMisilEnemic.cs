@@ -124,11 +124,11 @@ public class ScriptMisilEnemic : ScriptFocEnemic {
                 GameObject impacto = obj.gameObject.GetComponent<ScriptFocNau>().efecteImpacte;
                 Instantiate(impacto, obj.bounds.center, Quaternion.Inverse(transform.rotation));
                 Destroy(obj.gameObject);
-                GameObject ChrisRedfieldNoCrec = Instantiate(Resources.Load<GameObject>("Prefabs/Explosion05"), transform.position, Quaternion.identity);
-                ChrisRedfieldNoCrec.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
-                Rigidbody2D boom1 = ChrisRedfieldNoCrec.GetComponent<Rigidbody2D>();
+                GameObject explosion = Instantiate(Resources.Load<GameObject>("Prefabs/Explosion05"), transform.position, Quaternion.identity);
+                explosion.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
+                Rigidbody2D explosionBody = explosion.GetComponent<Rigidbody2D>();
                 // The explosion drifts with -speed, matching the missile's base travel direction.
-                boom1.velocity = new Vector2(speed * -1, boom1.velocity.y);
+                explosionBody.velocity = new Vector2(speed * -1, explosionBody.velocity.y);
                 AudioSource.PlayClipAtPoint(Resources.Load<AudioClip>("Audio/Sounds/explosio"), transform.position);
                 dead();
                
@@ -146,15 +146,15 @@ public class ScriptMisilEnemic : ScriptFocEnemic {
     protected override void hitPlayer(Collider2D obj)
     {
         
-        ScriptNauBasic options = obj.gameObject.GetComponent<ScriptNauBasic>();
-        GameObject ChrisRedfieldNoCrec = Instantiate(Resources.Load<GameObject>("Prefabs/Explosion05"), transform.position, Quaternion.identity);
-        ChrisRedfieldNoCrec.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
-        Rigidbody2D boom1 = ChrisRedfieldNoCrec.GetComponent<Rigidbody2D>();
-        boom1.velocity = new Vector2(0, boom1.velocity.y);
+        ScriptNauBasic playerScript = obj.gameObject.GetComponent<ScriptNauBasic>();
+        GameObject explosion = Instantiate(Resources.Load<GameObject>("Prefabs/Explosion05"), transform.position, Quaternion.identity);
+        explosion.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
+        Rigidbody2D explosionBody = explosion.GetComponent<Rigidbody2D>();
+        explosionBody.velocity = new Vector2(0, explosionBody.velocity.y);
         AudioSource.PlayClipAtPoint(Resources.Load<AudioClip>("Audio/Sounds/explosio"), transform.position);
         // The player is damaged before the missile is removed, with attack taken from the
         // inspector.
-        options.Colision(attack);
+        playerScript.Colision(attack);
         Destroy(gameObject);
     }
 

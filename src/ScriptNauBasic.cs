@@ -120,14 +120,14 @@ public class ScriptNauBasic : MonoBehaviour {
     void OnCollisionEnter2D(Collision2D obj)
     {
         Rigidbody2D body = GetComponent<Rigidbody2D>();
-        string name = obj.gameObject.tag;
-        if (name == "limitx")
+        string etiqueta = obj.gameObject.tag;
+        if (etiqueta == "limitx")
         {
             Vector2 newVelocity = body.velocity;
             newVelocity.Set(0, body.velocity.y);
             body.velocity = newVelocity;
         }
-        if (name == "limity")
+        if (etiqueta == "limity")
         {
             Vector2 newVelocity = body.velocity;
             newVelocity.Set(body.velocity.x, 0);

@@ -75,13 +75,13 @@ public class ScriptRoca : MonoBehaviour {
         if (random == 8)
         {
             // powerUps must not be empty, or this draw and the index fail.
-            int random2 = Random.Range(0, powerUps.Length);
-            Instantiate(powerUps[random2], transform.position, Quaternion.identity);
+            int randomindex = Random.Range(0, powerUps.Length);
+            Instantiate(powerUps[randomindex], transform.position, Quaternion.identity);
         }
-        GameObject ChrisRedfieldNoCrec = Instantiate(Resources.Load<GameObject>("Prefabs/Explosion05"), transform.position, Quaternion.identity);
-        Rigidbody2D boom1 = ChrisRedfieldNoCrec.GetComponent<Rigidbody2D>();
+        GameObject explosion = Instantiate(Resources.Load<GameObject>("Prefabs/Explosion05"), transform.position, Quaternion.identity);
+        Rigidbody2D explosionBody = explosion.GetComponent<Rigidbody2D>();
         // The explosion keeps the rock's horizontal speed so it scrolls with the scene.
-        boom1.velocity = new Vector2(speed, boom1.velocity.y);
+        explosionBody.velocity = new Vector2(speed, explosionBody.velocity.y);
 
         Destroy(gameObject);
     }

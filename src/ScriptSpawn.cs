@@ -142,13 +142,13 @@ public class ScriptSpawn : MonoBehaviour {
                 // Random.Range(level capped at 11, 12) returns 11.
                 for (int i = 0; i < cj.GetLevel() / 2; i++)
                 {
-                    int randomier = cj.GetLevel();
-                    if(randomier > 11)
+                    int randomstart = cj.GetLevel();
+                    if(randomstart > 11)
                     {
-                        randomier = 11;
+                        randomstart = 11;
                     }
-                    int randomie = Random.Range(randomier, 12);
-                    if(randomie == 11)
+                    int randomextra = Random.Range(randomstart, 12);
+                    if(randomextra == 11)
                     {
                         // Extra ships are delayed by the coroutine so they do not appear on the
                         // same frame.
