@@ -114,7 +114,7 @@ public class BossComponentBase : MonoBehaviour
         Invoke("shoot", Random.Range(this.minFireTime, this.maxFireTime));
     }
 
-    public void Dectivate()
+    public void Deactivate()
     {
         this.active = false;
         this.gameObject.layer = 2;

@@ -31,7 +31,7 @@ public class ScriptEnemicSniper : ScriptEnemic {
         {
             enemyRigidbody.velocity = new Vector2(0, enemyRigidbody.velocity.y);
         }
-        else if (enemyRigidbody.velocity.x < -8f / 10)
+        else if (enemyRigidbody.velocity.x < -0.8f)
         {
             // Eases the horizontal speed a little each frame; the vertical speed stays the gap.
             enemyRigidbody.velocity += new Vector2(0.002f, 0);
